@@ -478,7 +478,7 @@ namespace Assets.Main.src.app.components
         /// <summary>
         /// Returns the banner's height in pixels so layouts can reserve space. The density scale is
         /// dpi/160 rounded to a whole number. For example, at 480 dpi a smart banner on a 2000 px
-        /// screen gives 90 × 3 = 270. This call also creates the banner if it does not exist yet.
+        /// screen gives 50 × 3 = 150. This call also creates the banner if it does not exist yet.
         /// </summary>
         public int BannerSize()
         {

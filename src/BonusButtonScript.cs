@@ -1,14 +1,6 @@
-using Assets.Main.src.app.events;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.endlesgame;
-using Assets.Main.src.app.screens.levels.request;
-using Assets.Main.src.app.screens.levels.signal;
-using Assets.Main.src.app.view.blob;
-using Assets.Main.src.app.view.whell_score;
-using DG.Tweening;
 using System;
 using UnityEngine;
-using Assets.Main.src.app.model.events;
 using UnityEngine.UI;
 using Assets.Main.src.app.screens.dailyBonus;
 
