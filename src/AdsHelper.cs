@@ -17,7 +17,7 @@ namespace Assets.Main.src.app.components
     {
         public static AdsHelper Instance;
 
-        private InterstitialAd _admobIterestial = null;
+        private InterstitialAd _admobInterestial = null;
         private BannerView m_Banner;
         private float m_InitTime = 0;
 
@@ -41,9 +41,9 @@ namespace Assets.Main.src.app.components
         void Start()
         {           
             //AdMob interestial
-            _admobIterestial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+            _admobInterestial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
             // Subscribe before the first load so the close handler is attached for every shown ad.
-            _admobIterestial.OnAdClosed += HandleInterstitialClosed;
+            _admobInterestial.OnAdClosed += HandleInterstitialClosed;
             LoadAdMobInterestial();
 
             //StartApp interestial
@@ -211,7 +211,7 @@ namespace Assets.Main.src.app.components
         {
             // Preloads the next interstitial after one is closed, so a later
             // ShowAdMobInterestialIsLoaded can show at once.
-            if (!_admobIterestial.IsLoaded())
+            if (!_admobInterestial.IsLoaded())
             {
                 LoadAdMobInterestial();
             }
@@ -411,30 +411,30 @@ namespace Assets.Main.src.app.components
 
             // Recreates the interstitial if it was never built. This call then reports false,
             // because a fresh ad cannot be loaded yet.
-            if (_admobIterestial == null)
+            if (_admobInterestial == null)
             {
-                _admobIterestial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
-                _admobIterestial.OnAdClosed += HandleInterstitialClosed;
+                _admobInterestial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+                _admobInterestial.OnAdClosed += HandleInterstitialClosed;
                 LoadAdMobInterestial();
                 return status;
             }
             else
             {
-                if (!_admobIterestial.IsLoaded())
+                if (!_admobInterestial.IsLoaded())
                 {
                     LoadAdMobInterestial();
                     return status;
                 }
                 else
                 {
-                    _admobIterestial.Show();
+                    _admobInterestial.Show();
                     return true;
                 }
             }
         }
         public void LoadAdMobInterestial()
         {
-            _admobIterestial.LoadAd(this.CreateAdRequest());
+            _admobInterestial.LoadAd(this.CreateAdRequest());
         }
 
         //Banners
