@@ -94,9 +94,9 @@ namespace Assets.Main.src.app.components
         {
             // The int overload excludes the upper bound, so this yields 0, 1, 2 or 3, one per case
             // below.
-            int rando = UnityEngine.Random.Range(0, 4);
+            int startZone = UnityEngine.Random.Range(0, 4);
 
-            switch (rando)
+            switch (startZone)
             {
                 case 0:
                     if (IsAdColonyVideo1Loaded())
@@ -296,16 +296,16 @@ namespace Assets.Main.src.app.components
         {
             // AdMob and StartApp shares are weights. With 70 and 30, results 0 to 69 go to AdMob
             // first and 70 to 99 go to StartApp first.
-            int percAdmob = ServerModel.Instance.CurrentServerConfig.ServerAdsConfig.InterestialAdmobShare + ServerModel.Instance.CurrentServerConfig.ServerAdsConfig.InterestialStartupShare;
+            int randSize = ServerModel.Instance.CurrentServerConfig.ServerAdsConfig.InterestialAdmobShare + ServerModel.Instance.CurrentServerConfig.ServerAdsConfig.InterestialStartupShare;
 
             // This keeps Random.Range from getting an empty range when both shares are zero or
             // negative.
-            if (percAdmob <= 0)
+            if (randSize <= 0)
             {
-                percAdmob = 1;
+                randSize = 1;
             }
 
-            int result = UnityEngine.Random.Range(0, percAdmob);
+            int result = UnityEngine.Random.Range(0, randSize);
 
             // Up to level 15 the draw is forced to 1. That means AdMob first when its share is
             // above 1, otherwise StartApp first.
