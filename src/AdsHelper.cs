@@ -396,19 +396,15 @@ namespace Assets.Main.src.app.components
         //StartApp
         public bool ShowStartAppInterestialIsLoaded()
         {
-            bool status = false;
-
             // Shows the StartApp ad if it has one, then always requests another, so the cache is
             // refilled whether or not this show succeeded.
-            status = StartApp.StartAppWrapper.showAd();
+            bool status = StartApp.StartAppWrapper.showAd();
             StartApp.StartAppWrapper.loadAd();
             return status;
         }
         //AdMob
         public bool ShowAdMobInterestialIsLoaded()
         {
-            bool status = false;
-
             // Recreates the interstitial if it was never built. This call then reports false,
             // because a fresh ad cannot be loaded yet.
             if (_admobInterestial == null)
@@ -416,14 +412,14 @@ namespace Assets.Main.src.app.components
                 _admobInterestial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
                 _admobInterestial.OnAdClosed += HandleInterstitialClosed;
                 LoadAdMobInterestial();
-                return status;
+                return false;
             }
             else
             {
                 if (!_admobInterestial.IsLoaded())
                 {
                     LoadAdMobInterestial();
-                    return status;
+                    return false;
                 }
                 else
                 {
