@@ -32,13 +32,10 @@ namespace Assets.Main.src.app.components
         {
             if (BonusControllerScript.Instance.DailyBonusTimeRemaining > 0)
             {
-                TimeSpan ts ;
-                ts = TimeSpan.FromSeconds(BonusControllerScript.Instance.DailyBonusTimeRemaining);
-
                 // The remaining time is shown as a time of day counted from tick zero, so values
                 // of 24 hours or more wrap around. For example, 90061 seconds (25 h 1 min 1 s)
                 // displays as 01:01:01.
-                TimerText.text = new DateTime(ts.Ticks).ToString("HH:mm:ss");
+                TimerText.text = new DateTime(TimeSpan.FromSeconds(BonusControllerScript.Instance.DailyBonusTimeRemaining).Ticks).ToString("HH:mm:ss");
             }
             else
             {
